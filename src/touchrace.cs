@@ -337,6 +337,8 @@ public class touchrace : MonoBehaviour
 						}
 						if (this.hit.collider.tag == "restartButton")
 						{
+							// A freeze still pending from waitact is stopped, as resume and menu do.
+							base.StopCoroutine("waitact");
 							// timeScale is reset to 1 before the reload coroutine, since
 							// WaitForSeconds never finishes while timeScale is 0.
 							Time.timeScale = 1f;
@@ -357,6 +359,7 @@ public class touchrace : MonoBehaviour
 						}
 						if (this.hit.collider.transform == this.pauseDialog.GetChild(0))
 						{
+							base.StopCoroutine("waitact");
 							Time.timeScale = 1f;
 							this.loading.gameObject.SetActive(true);
 							base.StartCoroutine("waitttt");
@@ -364,6 +367,8 @@ public class touchrace : MonoBehaviour
 						}
 						if (this.hit.collider.transform == this.pauseDialog.GetChild(1))
 						{
+							// Stops the freeze waitact has pending when resume comes within 0.2 s.
+							base.StopCoroutine("waitact");
 							Time.timeScale = 1f;
 							AudioListener.pause = false;
 							// Time is restored first so the hiding coroutine can advance.
@@ -459,6 +464,7 @@ public class touchrace : MonoBehaviour
 								AudioListener.pause = true;
 								AudioListener.volume = 0f;
 								this.pause.gameObject.SetActive(true);
+								this.unpause.gameObject.SetActive(false);
 							}
 							else
 							{

@@ -66,6 +66,7 @@ public class JobTests
 		Assert.True(AudioListener.pause);
 		Assert.Equal(0f, AudioListener.volume);
 		Assert.True(Find("pause").activeSelf);
+		Assert.False(Find("unpause").activeSelf);
 		Run("tap Volume");
 		Assert.Equal(0, PlayerPrefs.GetInt("audio"));
 		Assert.False(AudioListener.pause);
@@ -160,9 +161,12 @@ public class JobTests
 	public void J12_PauseFreezesTheTimerUntilResumeAndMenuLeaves()
 	{
 		Play(1);
+		// Resume within the 0.2 s before the freeze.
+		Run("tap pausebutton", "tap resume", "wait 0.3");
+		Assert.Equal(1f, Time.timeScale);
 		Run("tap pausebutton", "wait 0.3");
 		Assert.True(Find("pauseDialog").activeSelf && AudioListener.pause);
-		Assert.Equal(1, Find("pauseDialog").GetComponent<Animation>().plays);
+		Assert.Equal(2, Find("pauseDialog").GetComponent<Animation>().plays);
 		Assert.Equal(0f, Time.timeScale);
 		int time = Game.time;
 		Run("wait 3");
@@ -170,7 +174,7 @@ public class JobTests
 		Run("tap resume", "wait 2");
 		Assert.False(Find("pauseDialog").activeSelf || AudioListener.pause);
 		Assert.True(Game.time < time);
-		Run("tap pausebutton", "wait 0.3", "tap menu", "wait 1.1");
+		Run("tap pausebutton", "tap menu", "wait 1.1");
 		Assert.Equal("Level1", Application.loadedLevelName);
 		Run("wait 0.2");
 		Assert.Equal("Main Menu", Application.loadedLevelName);
@@ -180,7 +184,7 @@ public class JobTests
 	{
 		Play(1);
 		GameObject before = Find("touchrace");
-		Run("tap restart", "wait 1.9");
+		Run("tap pausebutton", "tap restart", "wait 1.9");
 		Assert.True(Find("loading").activeSelf);
 		Assert.Same(before, Find("touchrace"));
 		Run("wait 0.2");
