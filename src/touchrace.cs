@@ -36,9 +36,8 @@ public class touchrace : MonoBehaviour
 	{
 		if (Application.loadedLevelName == "Main Menu")
 		{
-			// Screen.sleepTimeout of -1 keeps the screen from dimming; it is set only when the
-			// main menu loads.
-			Screen.sleepTimeout = -1;
+			// Keeps the screen from dimming; it is set only when the main menu loads.
+			Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		}
 	}
 	private void Start()

@@ -193,6 +193,10 @@ namespace UnityEngine
 	{
 		public static int sleepTimeout = -2;
 	}
+	public static class SleepTimeout
+	{
+		public const int NeverSleep = -1;
+	}
 	public static class AudioListener
 	{
 		public static bool pause;
